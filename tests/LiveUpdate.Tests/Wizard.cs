@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Jalberia.Hippocrates.LiveUpdate;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LiveUpdate.Tests
+{
+    /// <summary>
+    /// The install folder that LiveUpdateForm sees from the test executable: the parent of the
+    /// output folder, holding Server/web.config and Server/App_Data.
+    /// </summary>
+    static class Wizard
+    {
+        public static readonly string ApplicationPath =
+            Directory.GetParent(Path.GetDirectoryName(Application.ExecutablePath)).FullName;
+        public static readonly string DataFolder = Path.Combine(ApplicationPath, "Server", "App_Data");
+        public static readonly string DatabaseFile = Path.Combine(DataFolder, "hippocrates.mdf");
+
+        /// <summary>
+        /// Writes the shipped web.config with the given port, removes the database file and makes
+        /// a fresh working folder for dbupdate.log.
+        /// </summary>
+        public static void Prepare(int aPort)
+        {
+            Directory.CreateDirectory(DataFolder);
+            string config = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config"));
+            File.WriteAllText(Path.Combine(ApplicationPath, "Server", "web.config"), config.Replace(",14330;", "," + aPort + ";"));
+            File.Delete(DatabaseFile);
+            string work = Path.Combine(Path.GetTempPath(), "liveupdate-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            Environment.CurrentDirectory = work;
+            Program.ZIP_File = String.Empty;
+        }
+
+        public static int UnusedPort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static T Get<T>(object aOwner, string aField)
+        {
+            return (T)aOwner.GetType().GetField(aField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aOwner);
+        }
+
+        public static object Call(object aOwner, string aMethod, params object[] aArgs)
+        {
+            return aOwner.GetType().GetMethod(aMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(aOwner, aArgs);
+        }
+
+        /// <summary>
+        /// Runs the action while a watcher answers every message box that opens with the given
+        /// result. Returns the texts of the boxes answered.
+        /// </summary>
+        public static string Answering(DialogResult aAnswer, Action aAction)
+        {
+            string seen = String.Empty;
+            bool done = false;
+            Thread watcher = new Thread(() =>
+            {
+                while (!Volatile.Read(ref done))
+                {
+                    foreach (Form form in Application.OpenForms.Cast())
+                    {
+                        if (form.GetType().Name != "MessageBoxForm" || !form.Visible)
+                            continue;
+                        try
+                        {
+                            form.Invoke(new MethodInvoker(() =>
+                            {
+                                if (!form.Visible) return;
+                                seen += MessageText(form) + "\n";
+                                form.DialogResult = aAnswer;
+                            }));
+                        }
+                        catch (ObjectDisposedException) { }
+                        catch (InvalidOperationException) { }
+                    }
+                    Thread.Sleep(50);
+                }
+            });
+            watcher.IsBackground = true;
+            watcher.Start();
+            try
+            {
+                aAction();
+            }
+            finally
+            {
+                Volatile.Write(ref done, true);
+                watcher.Join();
+            }
+            return seen;
+        }
+
+        private static string MessageText(Form aBox)
+        {
+            FieldInfo field = aBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return field == null ? aBox.Text : aBox.Text + ": " + field.GetValue(aBox);
+        }
+
+        private static System.Collections.Generic.List<Form> Cast(this FormCollection aForms)
+        {
+            System.Collections.Generic.List<Form> list = new System.Collections.Generic.List<Form>();
+            lock (aForms)
+            {
+                foreach (Form form in aForms)
+                    list.Add(form);
+            }
+            return list;
+        }
+    }
+}
