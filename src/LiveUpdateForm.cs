@@ -593,7 +593,8 @@ namespace Jalberia.Hippocrates.LiveUpdate
             } while (!executorThread.IsAlive);
 
             // Polling runs on the UI thread, so Refresh is needed to repaint the progress form
-            // while messages are not pumped.
+            // while messages are not pumped. Under Mono, Refresh paints nothing until messages are
+            // pumped, hence DoEvents.
             while (sqlExecutor.IsRunning)
             {
                 try
@@ -604,6 +605,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
                     mProgressForm.ChangeCurrentSQL(mSQLCommands[sqlExecutor.Progress].Trim());
 
                     mProgressForm.Refresh();
+                    Application.DoEvents();
                     Thread.Sleep(100);
                 }
                 catch (Exception e)

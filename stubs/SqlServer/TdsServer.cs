@@ -1,0 +1,115 @@
+// Stand-in for SQL Server: listens on 127.0.0.1 and speaks the part of TDS 7.4 that Mono's
+// SqlClient uses, handing the SQL to SQLite (see TdsSession). Each attached database is a SQLite
+// file, known by its logical name: the file's name without extension.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace SqlServerStandIn
+{
+    public class TdsServer
+    {
+        private readonly TcpListener mListener;
+        private readonly Dictionary<string, string> mDatabases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<TcpClient> mClients = new List<TcpClient>();
+
+        /// <summary>
+        /// Port 0 takes a free one; Port then tells which.
+        /// </summary>
+        public TdsServer(int aPort)
+        {
+            mListener = new TcpListener(IPAddress.Loopback, aPort);
+        }
+
+        public int Port
+        {
+            get { return ((IPEndPoint)mListener.LocalEndpoint).Port; }
+        }
+
+        public void Start()
+        {
+            mListener.Start();
+            Thread accept = new Thread(Accept);
+            accept.IsBackground = true;
+            accept.Start();
+        }
+
+        public void Stop()
+        {
+            mListener.Stop();
+            lock (mClients)
+            {
+                foreach (TcpClient client in mClients)
+                    client.Close();
+            }
+        }
+
+        /// <summary>
+        /// Registers an attached file under its logical name and returns that name.
+        /// </summary>
+        internal string Attach(string aFile)
+        {
+            string name = Path.GetFileNameWithoutExtension(aFile);
+            lock (mDatabases)
+                mDatabases[name] = aFile;
+            return name;
+        }
+
+        /// <summary>
+        /// The file of an attached database, or null for an unknown name.
+        /// </summary>
+        internal string FileOf(string aName)
+        {
+            string file;
+            lock (mDatabases)
+                return mDatabases.TryGetValue(aName, out file) ? file : null;
+        }
+
+        private void Accept()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = mListener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                lock (mClients)
+                    mClients.Add(client);
+                Thread session = new Thread(() =>
+                {
+                    try
+                    {
+                        new TdsSession(this, client.GetStream()).Run();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    finally
+                    {
+                        client.Close();
+                        lock (mClients)
+                            mClients.Remove(client);
+                    }
+                });
+                session.IsBackground = true;
+                session.Start();
+            }
+        }
+
+        public static void Main(string[] args)
+        {
+            TdsServer server = new TdsServer(int.Parse(args[0]));
+            server.Start();
+            Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:{0}", server.Port);
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}
