@@ -57,15 +57,18 @@ namespace Jalberia.Hippocrates.LiveUpdate
         }
 
         /// <summary>
-        /// Stops at the first failing batch and restores. mProgress then stays at the failed index,
-        /// so UpdateIsSuccessful is false. The finally always closes the connection and clears
-        /// IsRunning, even when an exception escapes.
+        /// Takes a backup first and runs no batch when that fails. Stops at the first failing batch
+        /// and restores. mProgress then stays at the failed index, so UpdateIsSuccessful is false.
+        /// The finally always closes the connection and clears IsRunning, even when an exception
+        /// escapes.
         /// </summary>
         public void ExecuteScript()
         {
             try
             {
                 mProgress = 0;
+                if (!BackUpDatabase())
+                    return;
                 while (mProgress < mSQLCommands.Length)
                 {
                     if (!ExecuteSql(mSQLCommands[mProgress]))

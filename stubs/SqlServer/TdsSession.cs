@@ -230,6 +230,9 @@ namespace SqlServerStandIn
             }
             try
             {
+                // Mono's File.Copy would copy into a folder of that name.
+                if (Directory.Exists(aBackupFile))
+                    throw new IOException("that is a folder.");
                 File.Copy(file, aBackupFile, true);
                 Done(0, 0, 0);
             }

@@ -68,6 +68,45 @@ namespace LiveUpdate.Tests
         }
 
         [Fact]
+        public void FailingBatchRestoresTheDatabaseFromTheBackup()
+        {
+            Wizard.PrepareWithDatabase();
+            Program.ZIP_File = Wizard.Package("/* DB Changes After Program Version 2024-01-15 */\r\n" +
+                "CREATE TABLE PATIENT (NAME TEXT);\r\nUPDATE INI SET INI_VALUE = '2024-06-01';\r\nGO\r\n" +
+                "INSERT INTO MISSING VALUES (1);\r\nGO\r\n");
+            using (LiveUpdateForm form = new LiveUpdateForm())
+            {
+                form.Show();
+                string shown = Wizard.Answering(DialogResult.OK, Wizard.Get<Button>(form, "btnNext").PerformClick);
+
+                Assert.Contains("no such table: MISSING", shown);
+                Assert.Contains("Ще възстановя базата данни.", shown);
+                Assert.Equal("2024-01-15", Wizard.Query("SELECT INI_VALUE FROM INI"));
+                Assert.Equal(0L, Wizard.Query("SELECT count(*) FROM sqlite_master WHERE name = 'PATIENT'"));
+                Assert.Equal(4, Wizard.Get<int>(form, "mCurrentStep"));
+            }
+        }
+
+        [Fact]
+        public void FailedBackupRunsNoBatch()
+        {
+            Wizard.PrepareWithDatabase();
+            // A folder where the backup file should go makes the backup fail.
+            System.IO.Directory.CreateDirectory(System.IO.Path.ChangeExtension(Wizard.DatabaseFile, ".bak"));
+            Program.ZIP_File = Wizard.Package(Script);
+            using (LiveUpdateForm form = new LiveUpdateForm())
+            {
+                form.Show();
+                string shown = Wizard.Answering(DialogResult.OK, Wizard.Get<Button>(form, "btnNext").PerformClick);
+
+                Assert.Contains("BACKUP database", shown);
+                Assert.DoesNotContain("Ще възстановя", shown);
+                Assert.Equal(0L, Wizard.Query("SELECT count(*) FROM sqlite_master WHERE name = 'PATIENT'"));
+                Assert.Equal("Обновяването на базата е неуспешно", Wizard.Get<Label>(form, "lblUpdateDB").Text);
+            }
+        }
+
+        [Fact]
         public void ScriptSplitsOnGoLinesFromTheMarkerOrWhole()
         {
             string script = "A\r\n/* DB Changes After Program Version 1 */\r\nB\r\ngo\r\nC GO D\r\nGO\r\n";

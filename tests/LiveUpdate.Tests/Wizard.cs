@@ -102,7 +102,8 @@ namespace LiveUpdate.Tests
             Directory.CreateDirectory(DataFolder);
             string config = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config"));
             File.WriteAllText(Path.Combine(ApplicationPath, "Server", "web.config"), config.Replace(",14330;", "," + aPort + ";"));
-            File.Delete(DatabaseFile);
+            foreach (string file in Directory.GetFileSystemEntries(DataFolder))
+                if (Directory.Exists(file)) Directory.Delete(file, true); else File.Delete(file);
             string work = Path.Combine(Path.GetTempPath(), "liveupdate-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(work);
             Environment.CurrentDirectory = work;
