@@ -31,9 +31,10 @@ namespace LiveUpdate.Tests
                 // Types the name into the dialog and presses Open, as a user would.
                 Thread user = new Thread(() =>
                 {
-                    while (!name.IsHandleCreated || !name.FindForm().Visible)
+                    for (int i = 0; i < 200 && !(name.IsHandleCreated && name.FindForm().Visible); i++)
                         Thread.Sleep(50);
-                    name.Invoke(new MethodInvoker(() => { name.Text = package; open.PerformClick(); }));
+                    if (name.IsHandleCreated)
+                        name.Invoke(new MethodInvoker(() => { name.Text = package; open.PerformClick(); }));
                 });
                 user.Start();
 
