@@ -48,7 +48,7 @@ namespace Infragistics.Win.Misc
         private void Appearance_Changed(object sender, EventArgs e)
         {
             // An empty colour leaves the control's own, as the parent would give it.
-            BackColor = mAppearance.BackColor.IsEmpty ? Color.Empty : mAppearance.BackColor;
+            BackColor = mAppearance.BackColor;
             Invalidate();
         }
 

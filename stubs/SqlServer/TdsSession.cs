@@ -207,12 +207,9 @@ namespace SqlServerStandIn
 
         private void Use(string aName)
         {
-            if (!aName.Equals(Master, StringComparison.OrdinalIgnoreCase) && mServer.FileOf(aName) == null)
-            {
-                Error(911, 16, String.Format("Database '{0}' is not attached to this server.", aName));
-                Done(DoneError, 0, 0);
+            string file;
+            if (!aName.Equals(Master, StringComparison.OrdinalIgnoreCase) && !Attached(aName, out file))
                 return;
-            }
             string old = mDatabase;
             Open(aName.Equals(Master, StringComparison.OrdinalIgnoreCase) ? Master : aName);
             EnvChange(1, Varchar(mDatabase), Varchar(old));
@@ -221,13 +218,9 @@ namespace SqlServerStandIn
 
         private void Backup(string aName, string aBackupFile)
         {
-            string file = String.IsNullOrEmpty(aName) ? null : mServer.FileOf(aName);
-            if (file == null)
-            {
-                Error(911, 16, String.Format("Database '{0}' is not attached to this server.", aName));
-                Done(DoneError, 0, 0);
+            string file;
+            if (!Attached(aName, out file))
                 return;
-            }
             try
             {
                 // Mono's File.Copy would copy into a folder of that name.
@@ -249,12 +242,12 @@ namespace SqlServerStandIn
         /// </summary>
         private void Restore(string aName, string aBackupFile)
         {
-            string file = String.IsNullOrEmpty(aName) ? null : mServer.FileOf(aName);
-            if (file == null || !File.Exists(aBackupFile ?? String.Empty))
+            string file;
+            if (!Attached(aName, out file))
+                return;
+            if (!File.Exists(aBackupFile ?? String.Empty))
             {
-                Error(file == null ? 911 : 3201, 16, file == null
-                    ? String.Format("Database '{0}' is not attached to this server.", aName)
-                    : String.Format("Cannot open the backup file '{0}'.", aBackupFile));
+                Error(3201, 16, String.Format("Cannot open the backup file '{0}'.", aBackupFile));
                 Done(DoneError, 0, 0);
                 return;
             }
@@ -262,6 +255,19 @@ namespace SqlServerStandIn
             using (FileStream target = new FileStream(file, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
                 source.CopyTo(target);
             Done(0, 0, 0);
+        }
+
+        /// <summary>
+        /// The file of the named database; answers an error when no such database is attached.
+        /// </summary>
+        private bool Attached(string aName, out string aFile)
+        {
+            aFile = String.IsNullOrEmpty(aName) ? null : mServer.FileOf(aName);
+            if (aFile != null)
+                return true;
+            Error(911, 16, String.Format("Database '{0}' is not attached to this server.", aName));
+            Done(DoneError, 0, 0);
+            return false;
         }
 
         private void RunOnSqlite(string aSql, List<KeyValuePair<string, object>> aParameters)
