@@ -14,7 +14,6 @@ namespace SqlServerStandIn
     {
         private readonly TcpListener mListener;
         private readonly Dictionary<string, string> mDatabases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private readonly List<TcpClient> mClients = new List<TcpClient>();
 
         /// <summary>
         /// Port 0 takes a free one; Port then tells which.
@@ -35,16 +34,6 @@ namespace SqlServerStandIn
             Thread accept = new Thread(Accept);
             accept.IsBackground = true;
             accept.Start();
-        }
-
-        public void Stop()
-        {
-            mListener.Stop();
-            lock (mClients)
-            {
-                foreach (TcpClient client in mClients)
-                    client.Close();
-            }
         }
 
         /// <summary>
@@ -81,8 +70,6 @@ namespace SqlServerStandIn
                 {
                     return;
                 }
-                lock (mClients)
-                    mClients.Add(client);
                 Thread session = new Thread(() =>
                 {
                     try
@@ -95,8 +82,6 @@ namespace SqlServerStandIn
                     finally
                     {
                         client.Close();
-                        lock (mClients)
-                            mClients.Remove(client);
                     }
                 });
                 session.IsBackground = true;

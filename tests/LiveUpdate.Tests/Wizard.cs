@@ -124,11 +124,6 @@ namespace LiveUpdate.Tests
             return (T)aOwner.GetType().GetField(aField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(aOwner);
         }
 
-        public static object Call(object aOwner, string aMethod, params object[] aArgs)
-        {
-            return aOwner.GetType().GetMethod(aMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(aOwner, aArgs);
-        }
-
         /// <summary>
         /// Runs the action while a watcher answers every message box that opens with the given
         /// result. Returns the texts of the boxes answered.
