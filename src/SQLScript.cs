@@ -24,9 +24,9 @@ namespace Jalberia.Hippocrates.LiveUpdate
         {
             string SQLScript;
 
-            // Multiline makes ^ match after every newline. Any line starting with these two
-            // letters in any case splits the script, e.g. GOTO.
-            Regex regExp = new Regex(@"^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            // Multiline makes ^ match after every newline. A line starting with the word GO in
+            // any case splits the script; a longer word such as GOTO or GOODS does not.
+            Regex regExp = new Regex(@"^GO\b", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             try
             {
                 SQLScript = ReadDBUpdateScript();

@@ -134,7 +134,9 @@ namespace Jalberia.Hippocrates.LiveUpdate
                 mPhysicalFileName = Convert.ToString(mSqlCmd.ExecuteScalar());
                 mBackUpFileName = mPhysicalFileName.Replace(".mdf", ".bak");
 
-                mSqlCmd.CommandText = @"SELECT name FROM sys.database_files";
+                // BACKUP and RESTORE take the database's name, which can differ from the logical
+                // name of its file.
+                mSqlCmd.CommandText = @"SELECT DB_NAME()";
                 mLogicalFileName = Convert.ToString(mSqlCmd.ExecuteScalar());
 
                 mSqlCmd.CommandText = @"BACKUP database @dbName to disk = @backUpFile";
@@ -212,7 +214,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
                 if (!s2.Equals("") && db.Equals(mSqlConnection.Database))
                 {
                     mSqlConnection.Close();
-                    bResult = false;
+                    bResult = true;
                     break;
                 }
             }

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server: listens on 127.0.0.1 and speaks the part of TDS 7.4 that Mono's
 // SqlClient uses, handing the SQL to SQLite (see TdsSession). Each attached database is a SQLite
-// file, known by its logical name: the file's name without extension.
+// file, named as SQL Server names a database attached without a name: by the file's path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,14 +37,13 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// Registers an attached file under its logical name and returns that name.
+        /// Registers an attached file under its path and returns that name.
         /// </summary>
         internal string Attach(string aFile)
         {
-            string name = Path.GetFileNameWithoutExtension(aFile);
             lock (mDatabases)
-                mDatabases[name] = aFile;
-            return name;
+                mDatabases[aFile] = aFile;
+            return aFile;
         }
 
         /// <summary>

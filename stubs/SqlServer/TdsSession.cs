@@ -23,6 +23,7 @@ namespace SqlServerStandIn
 
         private static readonly Regex UseRegex = new Regex(@"^\s*use\s+(\S+?)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex BackupRegex = new Regex(@"^\s*backup\s+database\s+(\S+)\s+to\s+disk\s*=\s*(\S+?)\s*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex DbNameRegex = new Regex(@"\bDB_NAME\s*\(\s*\)", RegexOptions.IgnoreCase);
         private static readonly Regex RestoreRegex = new Regex(@"^\s*restore\s+database\s+(\S+)\s+from\s+disk\s*=\s*(\S+)(\s+with\s+replace)?\s*;?\s*$", RegexOptions.IgnoreCase);
 
         private readonly TdsServer mServer;
@@ -202,7 +203,7 @@ namespace SqlServerStandIn
             else if (aSql.Trim().Length == 0)
                 Done(0, 0, 0);
             else
-                RunOnSqlite(aSql, aParameters);
+                RunOnSqlite(DbNameRegex.Replace(aSql, "(SELECT db_name FROM sys.session)"), aParameters);
         }
 
         private void Use(string aName)
@@ -446,7 +447,8 @@ namespace SqlServerStandIn
         #region Database
         /// <summary>
         /// Makes the named database the session's own. master is an empty in-memory database.
-        /// sys.database_files answers the file and its logical name.
+        /// sys.database_files answers the file and its logical name, the file's name without
+        /// extension; DB_NAME() reads the database's name from sys.session.
         /// </summary>
         private void Open(string aName)
         {
@@ -455,9 +457,10 @@ namespace SqlServerStandIn
             string file = aName == Master ? String.Empty : mServer.FileOf(aName);
             mConnection = new SqliteConnection("Data Source=" + (aName == Master ? ":memory:" : file));
             mConnection.Open();
-            using (SqliteCommand command = new SqliteCommand("ATTACH DATABASE ':memory:' AS sys; CREATE TABLE sys.database_files (name TEXT, physical_name TEXT); INSERT INTO sys.database_files VALUES (@name, @file);", mConnection))
+            using (SqliteCommand command = new SqliteCommand("ATTACH DATABASE ':memory:' AS sys; CREATE TABLE sys.database_files (name TEXT, physical_name TEXT); INSERT INTO sys.database_files VALUES (@name, @file); CREATE TABLE sys.session (db_name TEXT); INSERT INTO sys.session VALUES (@database);", mConnection))
             {
-                command.Parameters.AddWithValue("@name", aName);
+                command.Parameters.AddWithValue("@name", aName == Master ? Master : Path.GetFileNameWithoutExtension(file));
+                command.Parameters.AddWithValue("@database", aName);
                 command.Parameters.AddWithValue("@file", file);
                 command.ExecuteNonQuery();
             }

@@ -59,7 +59,7 @@ namespace LiveUpdate.Tests
             {
                 form.Show();
                 Button next = Wizard.Get<Button>(form, "btnNext");
-                next.PerformClick();
+                Wizard.Answering(DialogResult.OK, next.PerformClick);
                 next.PerformClick();
 
                 Assert.Equal("manual", File.ReadAllText(Path.Combine(Wizard.ApplicationPath, "docs", "manual.txt")));
@@ -78,8 +78,7 @@ namespace LiveUpdate.Tests
             {
                 form.Show();
                 Button next = Wizard.Get<Button>(form, "btnNext");
-                for (int step = 2; step <= 4; step++)
-                    next.PerformClick();
+                Wizard.Answering(DialogResult.OK, () => { for (int step = 2; step <= 4; step++) next.PerformClick(); });
 
                 Assert.Same(Wizard.Get<UltraTabPageControl>(form, "tabFinish").Tab, Wizard.Get<UltraTabControl>(form, "tcControls").SelectedTab);
                 Assert.False(Wizard.Get<Button>(form, "btnPrev").Enabled);

@@ -109,13 +109,13 @@ namespace LiveUpdate.Tests
         [Fact]
         public void ScriptSplitsOnGoLinesFromTheMarkerOrWhole()
         {
-            string script = "A\r\n/* DB Changes After Program Version 1 */\r\nB\r\ngo\r\nC GO D\r\nGO\r\n";
+            string script = "A\r\n/* DB Changes After Program Version 1 */\r\nB\r\ngo\r\nC GO D\r\nGOODS E\r\nGO\r\n";
 
             string[] fromMarker = new SQLScript(script, "1").GetSQLScript();
             string[] whole = new SQLScript(script, null).GetSQLScript();
             string[] missing = new SQLScript(script, "2").GetSQLScript();
 
-            Assert.Equal(new[] { "/* DB Changes After Program Version 1 */\r\nB\r\n", "\r\nC GO D\r\n", "\r\n" }, fromMarker);
+            Assert.Equal(new[] { "/* DB Changes After Program Version 1 */\r\nB\r\n", "\r\nC GO D\r\nGOODS E\r\n", "\r\n" }, fromMarker);
             Assert.Equal("A\r\n" + fromMarker[0], whole[0]);
             Assert.Equal(3, whole.Length);
             Assert.Equal(new[] { "wrong_version" }, missing);
