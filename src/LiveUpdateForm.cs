@@ -115,6 +115,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             }
             catch
             {
+                MessageBox.Show("Неуспех при създаване на нова база.", "Грешка");
                 logger.Log("Неуспех при създаване на нова база.");
             }
             finally
@@ -147,8 +148,10 @@ namespace Jalberia.Hippocrates.LiveUpdate
 
         private bool isLocalDBInstalled()
         {
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server Local DB\Installed Versions\11.0");
-            return (key != null);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server Local DB\Installed Versions\11.0"))
+            {
+                return (key != null);
+            }
         }
 
         private string GetCurrentVersion()
@@ -303,25 +306,27 @@ namespace Jalberia.Hippocrates.LiveUpdate
         /// </summary>
         public static bool Decompress(string aDestinationFile, string aFileToExtract, string aZipArchive)
         {
-            ZipFile zf = new ZipFile(aZipArchive);
-            foreach (ZipEntry ext in zf)
+            using (ZipFile zf = new ZipFile(aZipArchive))
             {
-                if (ext.Name.ToUpper() == aFileToExtract.ToUpper())
+                foreach (ZipEntry ext in zf)
                 {
-                    FileStream fs = new FileStream(aDestinationFile, FileMode.Create, FileAccess.Write);
-                    BinaryWriter bw = new BinaryWriter(fs);
-                    Stream sr = zf.GetInputStream(ext);
-                    BinaryReader br = new BinaryReader(sr);
-                    byte[] data = new byte[2048];
-                    do
+                    if (ext.Name.ToUpper() == aFileToExtract.ToUpper())
                     {
-                        data = br.ReadBytes(2048);
-                        bw.Write(data, 0, data.Length);
+                        using (FileStream fs = new FileStream(aDestinationFile, FileMode.Create, FileAccess.Write))
+                        using (Stream sr = zf.GetInputStream(ext))
+                        {
+                            BinaryWriter bw = new BinaryWriter(fs);
+                            BinaryReader br = new BinaryReader(sr);
+                            byte[] data = new byte[2048];
+                            do
+                            {
+                                data = br.ReadBytes(2048);
+                                bw.Write(data, 0, data.Length);
+                            }
+                            while (data.Length == 2048);
+                        }
+                        return true;
                     }
-                    while (data.Length == 2048);
-                    fs.Close();
-                    sr.Close();
-                    return true;
                 }
             }
             return false;
@@ -333,46 +338,48 @@ namespace Jalberia.Hippocrates.LiveUpdate
         /// </summary>
         public static void Decompress(string aDestinationFolder, string aZipArchive)
         {
-            ZipFile zf = new ZipFile(aZipArchive);
-            ZipInputStream zipinputstream =
-            new ZipInputStream(new FileStream(aZipArchive, FileMode.Open, FileAccess.Read));
-            ZipEntry zipentry;
-            while ((zipentry = zipinputstream.GetNextEntry()) != null)
+            using (ZipFile zf = new ZipFile(aZipArchive))
+            using (ZipInputStream zipinputstream =
+            new ZipInputStream(new FileStream(aZipArchive, FileMode.Open, FileAccess.Read)))
             {
-                string entryPath = GetEntryPath(aDestinationFolder, zipentry.Name);
-                if (entryPath == null)
+                ZipEntry zipentry;
+                while ((zipentry = zipinputstream.GetNextEntry()) != null)
                 {
-                    continue;
-                }
-                if (zipentry.IsDirectory)
-                {
-                    Directory.CreateDirectory(entryPath);
-                }
-                else
-                {
-                    string currentFile = entryPath;
-                    FileInfo fileinfo = new FileInfo(currentFile);
-                    // Parent folders are created here because an archive may list files without
-                    // separate directory entries.
-                    DirectoryInfo dirinfo = new DirectoryInfo(fileinfo.DirectoryName);
-                    if (!dirinfo.Exists)
+                    string entryPath = GetEntryPath(aDestinationFolder, zipentry.Name);
+                    if (entryPath == null)
                     {
-                        dirinfo.Create();
+                        continue;
                     }
-                    FileStream outfile = new FileStream(currentFile, FileMode.Create, FileAccess.Write);
-                    BinaryWriter outstream = new BinaryWriter(outfile);
-                    byte[] buffer = new byte[2048];
-                    int read;
-                    do
+                    if (zipentry.IsDirectory)
                     {
-                        read = zipinputstream.Read(buffer, 0, 2048);
-                        outstream.Write(buffer, 0, read);
+                        Directory.CreateDirectory(entryPath);
+                    }
+                    else
+                    {
+                        string currentFile = entryPath;
+                        FileInfo fileinfo = new FileInfo(currentFile);
+                        // Parent folders are created here because an archive may list files
+                        // without separate directory entries.
+                        DirectoryInfo dirinfo = new DirectoryInfo(fileinfo.DirectoryName);
+                        if (!dirinfo.Exists)
+                        {
+                            dirinfo.Create();
+                        }
+                        using (FileStream outfile = new FileStream(currentFile, FileMode.Create, FileAccess.Write))
+                        {
+                            BinaryWriter outstream = new BinaryWriter(outfile);
+                            byte[] buffer = new byte[2048];
+                            int read;
+                            do
+                            {
+                                read = zipinputstream.Read(buffer, 0, 2048);
+                                outstream.Write(buffer, 0, read);
 
-                    } while (read != 0 && read != -1);
-                    outfile.Close();
+                            } while (read != 0 && read != -1);
+                        }
+                    }
                 }
             }
-            zipinputstream.Close();
         }
 
         /// <summary>
@@ -578,8 +585,11 @@ namespace Jalberia.Hippocrates.LiveUpdate
 
             PrepareProgressForm();
 
-            if (!PrepareExecutor()) 
+            if (!PrepareExecutor())
+            {
+                mProgressForm.Close();
                 return 1;
+            }
 
 
             Thread executorThread = new Thread(new ThreadStart(sqlExecutor.ExecuteScript));
@@ -587,10 +597,10 @@ namespace Jalberia.Hippocrates.LiveUpdate
             executorThread.Start();
             
             // Spins until the worker has started, so IsRunning is not polled before the thread
-            // runs.
+            // runs. A worker that has already finished has cleared IsRunning, which ends the spin.
             do
             {
-            } while (!executorThread.IsAlive);
+            } while (!executorThread.IsAlive && sqlExecutor.IsRunning);
 
             // Polling runs on the UI thread, so Refresh is needed to repaint the progress form
             // while messages are not pumped. Under Mono, Refresh paints nothing until messages are
