@@ -27,13 +27,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
 			foreach (string dirName in dirNames)
 			{
 				dirInfo = new DirectoryInfo (dirName);
-				try
-				{
-					// Any failure while creating the subfolder is swallowed, and the recursive
-					// copy below then surfaces the error.
-					Directory.CreateDirectory (aDestDir + "\\" + dirInfo.Name);
-				}
-				catch{}
+				Directory.CreateDirectory (aDestDir + "\\" + dirInfo.Name);
 				Copy (dirName, aDestDir + "\\" + dirInfo.Name);
 			}
 		}

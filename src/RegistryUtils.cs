@@ -10,14 +10,15 @@ namespace Jalberia.Hippocrates.LiveUpdate
         /// </summary>
         public static string ReadKey(string aPath, string aKey)
         {
-            RegistryKey rk = Registry.LocalMachine.OpenSubKey(aPath);
-
-            if (rk != null)
+            using (RegistryKey rk = Registry.LocalMachine.OpenSubKey(aPath))
             {
-                object o = rk.GetValue(aKey);
-                if (o != null)
+                if (rk != null)
                 {
-                    return o.ToString();
+                    object o = rk.GetValue(aKey);
+                    if (o != null)
+                    {
+                        return o.ToString();
+                    }
                 }
             }
             return null;

@@ -23,8 +23,10 @@ namespace Jalberia.Hippocrates.LiveUpdate
         {
             try
             {
-                ServiceController lService = new ServiceController(this.mServiceName);
-                lService.Start();
+                using (ServiceController lService = new ServiceController(this.mServiceName))
+                {
+                    lService.Start();
+                }
             }
             catch
             {
@@ -34,13 +36,14 @@ namespace Jalberia.Hippocrates.LiveUpdate
         {
             try
             {
-                ServiceController lService = new ServiceController(this.mServiceName);
-
-                // CanStop is false for a service that is already stopped or that does not accept
-                // stop requests.
-                if (lService.CanStop)
+                using (ServiceController lService = new ServiceController(this.mServiceName))
                 {
-                    lService.Stop();
+                    // CanStop is false for a service that is already stopped or that does not
+                    // accept stop requests.
+                    if (lService.CanStop)
+                    {
+                        lService.Stop();
+                    }
                 }
             }
             catch
