@@ -21,7 +21,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
         /// </summary>
         private volatile int mProgress;
         private string mPhysicalFileName;
-        private string mLogicalFileName;
+        private string mDatabaseName;
         private string mBackUpFileName;
         private Logger mLogger;
         private volatile bool mIsRunning = true;
@@ -123,7 +123,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             }
 
             mPhysicalFileName = string.Empty;
-            mLogicalFileName = string.Empty;
+            mDatabaseName = string.Empty;
             mBackUpFileName = string.Empty;
             mLogger.Log("Начало резервно копие на базата данни (SQL Express 2008)");
             try
@@ -137,13 +137,13 @@ namespace Jalberia.Hippocrates.LiveUpdate
                 // BACKUP and RESTORE take the database's name, which can differ from the logical
                 // name of its file.
                 mSqlCmd.CommandText = @"SELECT DB_NAME()";
-                mLogicalFileName = Convert.ToString(mSqlCmd.ExecuteScalar());
+                mDatabaseName = Convert.ToString(mSqlCmd.ExecuteScalar());
 
                 mSqlCmd.CommandText = @"BACKUP database @dbName to disk = @backUpFile";
                 // The shared command may still hold parameters from earlier calls. The finally
                 // clears them again, so later batches run without them.
                 mSqlCmd.Parameters.Clear();
-                mSqlCmd.Parameters.AddWithValue("@dbName", mLogicalFileName);
+                mSqlCmd.Parameters.AddWithValue("@dbName", mDatabaseName);
                 mSqlCmd.Parameters.AddWithValue("@backUpFile", mBackUpFileName);
                 mSqlCmd.ExecuteNonQuery();
                 return true;
@@ -177,8 +177,8 @@ namespace Jalberia.Hippocrates.LiveUpdate
             mSqlCmd.Parameters.Clear();
             // The names are null when no backup ran in this instance, so empty strings are sent
             // instead.
-            mSqlCmd.Parameters.AddWithValue("@dbName", (object)mLogicalFileName ?? string.Empty);
-            mSqlCmd.Parameters.AddWithValue("@backUpFile", (object)mBackUpFileName ?? string.Empty);
+            mSqlCmd.Parameters.AddWithValue("@dbName", mDatabaseName ?? string.Empty);
+            mSqlCmd.Parameters.AddWithValue("@backUpFile", mBackUpFileName ?? string.Empty);
             // ExecuteSql replaces CommandText but keeps the parameters added above. On failure it
             // has already shown and logged the error.
             if (ExecuteSql(@"RESTORE database @dbName from disk = @backUpFile with REPLACE"))
@@ -193,7 +193,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             // The shared command is set back to Text at the end, because script batches reuse it.
             mSqlCmd.CommandType = System.Data.CommandType.StoredProcedure;
             mSqlCmd.CommandText = "sp_who";
-            string s2;
+            string hostName;
             string db = "";
             bool bResult = false;
 
@@ -202,7 +202,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             {
                 // In the sp_who result, column 4 is hostname and column 6 is dbname. dbname can be
                 // NULL, hence the DBNull check.
-                s2 = myReader.GetString(4).Trim();
+                hostName = myReader.GetString(4).Trim();
                 if (myReader.GetValue(6).GetType() != typeof(DBNull))
                 {
                     db = myReader.GetString(6).Trim();
@@ -211,7 +211,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
                 {
                     db = "";
                 }
-                if (!s2.Equals("") && db.Equals(mSqlConnection.Database))
+                if (!hostName.Equals("") && db.Equals(mSqlConnection.Database))
                 {
                     mSqlConnection.Close();
                     bResult = true;
