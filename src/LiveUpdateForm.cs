@@ -75,8 +75,8 @@ namespace Jalberia.Hippocrates.LiveUpdate
             doc.Load(aFileName);
             // The name is placed inside a quoted XPath literal, so it must not contain a single
             // quote. Only the first match is used.
-            System.Xml.XmlNodeList nodes = doc.DocumentElement.SelectNodes(string.Format("connectionStrings/add[@name='{0}']", name));
-            System.Xml.XmlNode node = nodes[0];
+            XmlNodeList nodes = doc.DocumentElement.SelectNodes(string.Format("connectionStrings/add[@name='{0}']", name));
+            XmlNode node = nodes[0];
             return node.Attributes["connectionString"].Value;
         }
 
@@ -223,8 +223,8 @@ namespace Jalberia.Hippocrates.LiveUpdate
                         MessageBox.Show("Обновяването на базата е неуспешно!");
                         lblUpdateDB.Text = "Обновяването на базата е неуспешно";
                         // A failed update jumps straight to the finish step. Because mCurrentStep
-                        // is now 4, the next press of Next closes the form.
-                        mCurrentStep = 4;
+                        // is now mSteps, the next press of Next closes the form.
+                        mCurrentStep = mSteps;
                         ExecuteStep(mCurrentStep);
                     }
                     else
@@ -308,16 +308,16 @@ namespace Jalberia.Hippocrates.LiveUpdate
         {
             using (ZipFile zf = new ZipFile(aZipArchive))
             {
-                foreach (ZipEntry ext in zf)
+                foreach (ZipEntry entry in zf)
                 {
-                    if (ext.Name.ToUpper() == aFileToExtract.ToUpper())
+                    if (entry.Name.ToUpper() == aFileToExtract.ToUpper())
                     {
                         using (FileStream fs = new FileStream(aDestinationFile, FileMode.Create, FileAccess.Write))
-                        using (Stream sr = zf.GetInputStream(ext))
+                        using (Stream sr = zf.GetInputStream(entry))
                         {
                             BinaryWriter bw = new BinaryWriter(fs);
                             BinaryReader br = new BinaryReader(sr);
-                            byte[] data = new byte[2048];
+                            byte[] data;
                             do
                             {
                                 data = br.ReadBytes(2048);
@@ -356,8 +356,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
                     }
                     else
                     {
-                        string currentFile = entryPath;
-                        FileInfo fileinfo = new FileInfo(currentFile);
+                        FileInfo fileinfo = new FileInfo(entryPath);
                         // Parent folders are created here because an archive may list files
                         // without separate directory entries.
                         DirectoryInfo dirinfo = new DirectoryInfo(fileinfo.DirectoryName);
@@ -365,14 +364,14 @@ namespace Jalberia.Hippocrates.LiveUpdate
                         {
                             dirinfo.Create();
                         }
-                        using (FileStream outfile = new FileStream(currentFile, FileMode.Create, FileAccess.Write))
+                        using (FileStream outfile = new FileStream(entryPath, FileMode.Create, FileAccess.Write))
                         {
                             BinaryWriter outstream = new BinaryWriter(outfile);
                             byte[] buffer = new byte[2048];
                             int read;
                             do
                             {
-                                read = zipinputstream.Read(buffer, 0, 2048);
+                                read = zipinputstream.Read(buffer, 0, buffer.Length);
                                 outstream.Write(buffer, 0, read);
 
                             } while (read != 0 && read != -1);
@@ -481,8 +480,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             {
                 // The script file is read as Windows‑1251 so that Cyrillic text in the SQL
                 // survives.
-                string SQLScript = File.ReadAllText(aFileName, Encoding.GetEncoding(1251));//WINDOWS-1251
-                return SQLScript;
+                return File.ReadAllText(aFileName, Encoding.GetEncoding(1251));//WINDOWS-1251
             }
             catch(Exception e)
             {
@@ -508,7 +506,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
                 // element.
                 if (mSQLCommands[0].Equals("wrong_version"))
                 {
-                    System.Windows.Forms.MessageBox.Show("Грешка при генериране на SQL командите, за определения маркер.", "Грешка");
+                    MessageBox.Show("Грешка при генериране на SQL командите, за определения маркер.", "Грешка");
                     logger.LogError("Грешка при генериране на SQL командите, за определения маркер.");
                     logger.CloseLogger();
                     return false;
@@ -517,7 +515,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             }
             catch (Exception)
             {
-                System.Windows.Forms.MessageBox.Show("Файлът не съществува!", "Грешка");
+                MessageBox.Show("Файлът не съществува!", "Грешка");
                 logger.Log("Файлът не съществува!");
                 return false;
             }
@@ -549,7 +547,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
             catch (Exception e)
             {
                 msg = String.Format("Възникна следната грешка {0} при опит за свързване с базата данни!", e.Message);
-                System.Windows.Forms.MessageBox.Show(msg, "Грешка");
+                MessageBox.Show(msg, "Грешка");
                 logger.LogError(msg, e.Message);
                 logger.CloseLogger();
                 return false;

@@ -46,7 +46,6 @@ namespace Jalberia.Hippocrates.LiveUpdate
                 if (mDateMarker == null)
                     return mFullSQL;
 
-                string asnwer;
                 int curPos = mFullSQL.IndexOf(mFirstLine); //Търся маркера за верзия
                 // When the marker is missing, the text "wrong_version" is returned, and splitting
                 // turns it into a single batch.
@@ -55,8 +54,7 @@ namespace Jalberia.Hippocrates.LiveUpdate
 
                 // Keeps the text from the marker to the end, so only the changes after that
                 // version run. The marker is an SQL comment, so the first batch stays valid.
-                asnwer = mFullSQL.Substring(curPos);
-                return asnwer;
+                return mFullSQL.Substring(curPos);
             }
             catch (IOException ioe)
             {
